@@ -1,0 +1,52 @@
+#region Using Statements
+using Microsoft.Xna.Framework;
+#endregion
+
+namespace duckinator
+{
+    /// <summary>
+    /// The main menu: play, high scores and exit.
+    /// </summary>
+    class MainMenuStageOne : MenuScreen
+    {
+        #region Initialization
+
+        public MainMenuStageOne()
+            : base("Main Menu")
+        {
+            MenuEntry playMenuEntry = new MenuEntry("Play");
+            MenuEntry highScoresMenuEntry = new MenuEntry("High Scores");
+            MenuEntry exitMenuEntry = new MenuEntry("Exit");
+
+            exitMenuEntry.Selected += OnCancel;
+
+            MenuEntries.Add(playMenuEntry);
+            MenuEntries.Add(highScoresMenuEntry);
+            MenuEntries.Add(exitMenuEntry);
+        }
+
+        #endregion
+
+        #region Handle Input
+
+        /// <summary>
+        /// Exit and Escape ask before the game closes.
+        /// </summary>
+        protected override void OnCancel(PlayerIndex playerIndex)
+        {
+            MessageBoxScreen confirmExitMessageBox =
+                new MessageBoxScreen("Are you sure you want to exit?");
+
+            confirmExitMessageBox.Accepted += ConfirmExitMessageBoxAccepted;
+
+            ScreenManager.AddScreen(confirmExitMessageBox, playerIndex);
+        }
+
+        void ConfirmExitMessageBoxAccepted(object sender, PlayerIndexEventArgs e)
+        {
+            ScreenManager.Game.Exit();
+        }
+
+        #endregion
+    }
+}
