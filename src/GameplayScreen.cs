@@ -2,6 +2,7 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 #endregion
@@ -29,6 +30,73 @@ namespace duckinator
         public PlayerIndex PlayerIndex
         {
             get { return playerIndex; }
+        }
+    }
+
+    /// <summary>
+    /// A timed round. It brings the ducks in one an update, then runs GameMain until the round's
+    /// time is up and goes back to the menus.
+    /// </summary>
+    class GameplayScreen : GameScreen
+    {
+        internal GameMain gameMain;
+        bool duckiesReady;
+
+        /// <summary>
+        /// The round's content has its own ContentManager, which GameMain.UnloadContent unloads.
+        /// </summary>
+        public override void LoadContent()
+        {
+            ContentManager content = new ContentManager(ScreenManager.Game.Services, "Content");
+
+            gameMain = new GameMain(ScreenManager.GraphicsDevice, ScreenManager.SpriteBatch,
+                                    content, ScreenManager.Game);
+        }
+
+        public override void UnloadContent()
+        {
+            gameMain.UnloadContent();
+        }
+
+        public override void Update(GameTime gameTime, bool otherScreenHasFocus,
+                                                       bool coveredByOtherScreen)
+        {
+            base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
+
+            if (!duckiesReady)
+            {
+                duckiesReady = gameMain.initDuckies();
+
+                if (duckiesReady)
+                    gameMain.checkDuckies();
+            }
+            else
+            {
+                gameMain.Update(gameTime);
+
+                if (gameMain.getTimeLeft() == TimeSpan.Zero)
+                    ReturnToMenus();
+            }
+        }
+
+        /// <summary>
+        /// Ends the round: every screen leaves, and the menus come back with their background.
+        /// </summary>
+        void ReturnToMenus()
+        {
+            foreach (GameScreen screen in ScreenManager.GetScreens())
+                screen.ExitScreen();
+
+            ScreenManager.AddScreen(new BackGroundScreen(), null);
+            ScreenManager.AddScreen(new MainMenuStageOne(), null);
+        }
+
+        public override void Draw(GameTime gameTime)
+        {
+            // SpriteBatch leaves depth testing off; the 3D scene needs it back.
+            ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+
+            gameMain.Draw(gameTime);
         }
     }
 

@@ -18,6 +18,7 @@ namespace duckinator
             MenuEntry highScoresMenuEntry = new MenuEntry("High Scores");
             MenuEntry exitMenuEntry = new MenuEntry("Exit");
 
+            playMenuEntry.Selected += PlayMenuEntrySelected;
             exitMenuEntry.Selected += OnCancel;
 
             MenuEntries.Add(playMenuEntry);
@@ -28,6 +29,17 @@ namespace duckinator
         #endregion
 
         #region Handle Input
+
+        /// <summary>
+        /// Play starts a round; the menus and their background leave.
+        /// </summary>
+        void PlayMenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        {
+            foreach (GameScreen screen in ScreenManager.GetScreens())
+                screen.ExitScreen();
+
+            ScreenManager.AddScreen(new GameplayScreen(), e.PlayerIndex);
+        }
 
         /// <summary>
         /// Exit and Escape ask before the game closes.

@@ -87,7 +87,7 @@ namespace duckinator
                 // The vertex buffer is rebound in every pass before drawing.
                 device.SetVertexBuffer(waterVertexBuffer);
                 int noVertices = waterVertexBuffer.VertexCount;
-                device.DrawPrimitives(PrimitiveType.TriangleList, 0, 6);
+                device.DrawPrimitives(PrimitiveType.TriangleList, 0, noVertices / 3);
             }
         }
     }

@@ -21,7 +21,8 @@ namespace duckinator.Tests
         }
 
         /// <summary>
-        /// Starts a Game1 for some frames, hands it to the test and disposes it afterwards.
+        /// Starts a Game1 for some frames and hands it to the test. The game is left undisposed:
+        /// MonoGame shuts its sound down for the whole process when a game is disposed.
         /// </summary>
         public static void Play(Action<Game1, ScreenManager> test)
         {
@@ -32,11 +33,9 @@ namespace duckinator.Tests
                 {
                     try
                     {
-                        using (Game1 game = new Game1())
-                        {
-                            Frames(game, 40);
-                            test(game, game.Components.OfType<ScreenManager>().Single());
-                        }
+                        Game1 game = new Game1();
+                        Frames(game, 40);
+                        test(game, game.Components.OfType<ScreenManager>().Single());
                     }
                     catch (Exception e) { failure = e; }
                     done.Set();

@@ -1,0 +1,34 @@
+using System;
+using System.Linq;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace duckinator.Tests
+{
+    public class GameplayTests
+    {
+        /// <summary>
+        /// Presses a key for one frame, as the screen manager hands it to the topmost screen.
+        /// </summary>
+        internal static void Press(GameScreen screen, Keys key)
+        {
+            InputState input = new InputState();
+            input.CurrentKeyboardState = new KeyboardState(key);
+            screen.HandleInput(input);
+        }
+
+        [Fact]
+        public void PlayStartsATimedRoundOfGameMain()
+        {
+            GameThread.Play((game, screenManager) =>
+            {
+                Press(screenManager.GetScreens().OfType<MainMenuStageOne>().Single(), Keys.Enter);
+                GameThread.Frames(game, 160);
+
+                GameplayScreen round = Assert.IsType<GameplayScreen>(screenManager.GetScreens().Single());
+                Assert.True(round.gameMain.initDuckies());
+                Assert.InRange(round.gameMain.getTimeLeft(), TimeSpan.FromTicks(1), TimeSpan.FromMinutes(2) - TimeSpan.FromTicks(1));
+            });
+        }
+    }
+}
