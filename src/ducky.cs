@@ -85,9 +85,8 @@ namespace duckinator
             random = new Random();
 
             Random rand2 = new Random();
-            // This is integer division, so each component is a whole number from -10 to 9 (for
-            // example -57 / 10 = -5).
-            forward = new Vector3(rand2.Next(-100, 100) / 10, 0, rand2.Next(-100, 100) / 10);
+            // Each component is from -10 to 9.9 in steps of 0.1 (for example -57 / 10f = -5.7).
+            forward = new Vector3(rand2.Next(-100, 100) / 10f, 0, rand2.Next(-100, 100) / 10f);
             up = Vector3.Up;
             // start away from the center
             do
