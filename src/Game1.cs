@@ -12,6 +12,7 @@ namespace duckinator
     {
         GraphicsDeviceManager graphics;
         ScreenManager screenManager;
+        XMLScoreParser scoreParser;
 
         public Game1()
         {
@@ -21,11 +22,21 @@ namespace duckinator
 
             Content.RootDirectory = "Content";
 
+            scoreParser = new XMLScoreParser(this);
+
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);
 
             screenManager.AddScreen(new BackGroundScreen(), null);
             screenManager.AddScreen(new MainMenuStageOne(), null);
+        }
+
+        /// <summary>
+        /// Saves and loads the high scores for the screens.
+        /// </summary>
+        public XMLScoreParser ScoreParser
+        {
+            get { return scoreParser; }
         }
 
         protected override void Draw(GameTime gameTime)

@@ -1,5 +1,6 @@
 #region Using Statements
 using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
@@ -75,8 +76,27 @@ namespace duckinator
                 gameMain.Update(gameTime);
 
                 if (gameMain.getTimeLeft() == TimeSpan.Zero)
+                {
+                    SaveScore();
                     ReturnToMenus();
+                    ScreenManager.AddScreen(new HighScoreScreen(), ControllingPlayer);
+                }
             }
+        }
+
+        /// <summary>
+        /// Adds the round's score, under the computer's user name, to the saved high scores,
+        /// best first.
+        /// </summary>
+        void SaveScore()
+        {
+            XMLScoreParser scoreParser = ((Game1)ScreenManager.Game).ScoreParser;
+            List<HighScore> highScores = scoreParser.loadFile();
+
+            highScores.Add(new HighScore { Name = Environment.UserName, Score = gameMain.getScore() });
+            highScores.Sort((a, b) => b.CompareTo(a));
+
+            scoreParser.saveFile(highScores);
         }
 
         /// <summary>

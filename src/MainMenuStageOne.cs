@@ -19,6 +19,7 @@ namespace duckinator
             MenuEntry exitMenuEntry = new MenuEntry("Exit");
 
             playMenuEntry.Selected += PlayMenuEntrySelected;
+            highScoresMenuEntry.Selected += HighScoresMenuEntrySelected;
             exitMenuEntry.Selected += OnCancel;
 
             MenuEntries.Add(playMenuEntry);
@@ -39,6 +40,11 @@ namespace duckinator
                 screen.ExitScreen();
 
             ScreenManager.AddScreen(new GameplayScreen(), e.PlayerIndex);
+        }
+
+        void HighScoresMenuEntrySelected(object sender, PlayerIndexEventArgs e)
+        {
+            ScreenManager.AddScreen(new HighScoreScreen(), e.PlayerIndex);
         }
 
         /// <summary>
