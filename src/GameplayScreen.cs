@@ -64,6 +64,10 @@ namespace duckinator
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
 
+            // The round stands still while the pause menu has the focus.
+            if (otherScreenHasFocus)
+                return;
+
             if (!duckiesReady)
             {
                 duckiesReady = gameMain.initDuckies();
@@ -84,6 +88,12 @@ namespace duckinator
             }
         }
 
+        public override void HandleInput(InputState input)
+        {
+            if (input.IsPauseGame(ControllingPlayer))
+                ScreenManager.AddScreen(new PauseMenuScreen(this), ControllingPlayer);
+        }
+
         /// <summary>
         /// Adds the round's score, under the computer's user name, to the saved high scores,
         /// best first.
@@ -102,7 +112,7 @@ namespace duckinator
         /// <summary>
         /// Ends the round: every screen leaves, and the menus come back with their background.
         /// </summary>
-        void ReturnToMenus()
+        internal void ReturnToMenus()
         {
             foreach (GameScreen screen in ScreenManager.GetScreens())
                 screen.ExitScreen();

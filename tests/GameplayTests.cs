@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -15,6 +16,19 @@ namespace duckinator.Tests
             InputState input = new InputState();
             input.CurrentKeyboardState = new KeyboardState(key);
             screen.HandleInput(input);
+        }
+
+        /// <summary>
+        /// Chooses play on the main menu and brings all the ducks in.
+        /// </summary>
+        internal static GameplayScreen StartRound(ScreenManager screenManager)
+        {
+            Press(screenManager.GetScreens().OfType<MainMenuStageOne>().Single(), Keys.Enter);
+            GameplayScreen round = screenManager.GetScreens().OfType<GameplayScreen>().Single();
+
+            for (int i = 0; i < 150; i++)
+                round.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.016)), false, false);
+            return round;
         }
 
         [Fact]

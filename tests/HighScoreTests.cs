@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace duckinator.Tests
@@ -32,11 +31,7 @@ namespace duckinator.Tests
             GameThread.Play((game, screenManager) =>
             {
                 game.ScoreParser.saveFile(new List<HighScore> { Record("bob", 1), Record("ann", 5) });
-                GameplayTests.Press(screenManager.GetScreens().OfType<MainMenuStageOne>().Single(), Keys.Enter);
-                GameplayScreen round = screenManager.GetScreens().OfType<GameplayScreen>().Single();
-
-                for (int i = 0; i < 150; i++)
-                    round.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.016)), false, false);
+                GameplayScreen round = GameplayTests.StartRound(screenManager);
                 round.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromMinutes(2)), false, false);
 
                 Assert.IsType<HighScoreScreen>(screenManager.GetScreens().Last());
