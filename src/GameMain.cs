@@ -75,6 +75,7 @@ namespace duckinator
         AudioEngine audioEngine;
         WaveBank waveBank;
         SoundBank soundBank;
+        Cue music;
         #endregion
 
         //Camera
@@ -123,7 +124,9 @@ namespace duckinator
             audioEngine = new AudioEngine(@"Content/xactProj.xgs");//Initializes Soundeffects
             waveBank = new WaveBank(audioEngine, @"Content/Wave Bank.xwb");
             soundBank = new SoundBank(audioEngine, @"Content/Sound Bank.xsb");
-            soundBank.PlayCue("MusicList");
+            // The music loops until UnloadContent stops it, so it does not go on after the round.
+            music = soundBank.GetCue("MusicList");
+            music.Play();
 
             scoreFont = Content.Load<SpriteFont>("Game/scoreFont");
             FontPos = new Vector2(50, 40);
@@ -198,7 +201,7 @@ namespace duckinator
         /// all content.
         /// </summary>
         public void UnloadContent()
-        { Content.Unload(); }
+        { music.Stop(AudioStopOptions.Immediate); Content.Unload(); }
 
         /// <summary>
         /// Allows the game to run logic such as updating the world,
