@@ -88,7 +88,7 @@ namespace duckinator
                 // A missing file yields an empty list.
                 if (saveDevice.FileExists(ContainerName, FileName))
                 {
-                    saveDevice.LoadAsync(
+                    saveDevice.Load(
                         ContainerName,
                         FileName,
                         stream =>

@@ -18,6 +18,6 @@ namespace EasyStorage
 
         void SaveAsync(string containerName, string fileName, FileAction saveAction);
 
-        void LoadAsync(string containerName, string fileName, FileAction loadAction);
+        void Load(string containerName, string fileName, FileAction loadAction);
     }
 }

@@ -47,7 +47,7 @@ namespace EasyStorage
                 SaveCompleted(this, new FileActionCompletedEventArgs());
         }
 
-        public void LoadAsync(string containerName, string fileName, FileAction loadAction)
+        public void Load(string containerName, string fileName, FileAction loadAction)
         {
             using (Stream stream = File.OpenRead(Path.Combine(folder, containerName, fileName)))
                 loadAction(stream);
