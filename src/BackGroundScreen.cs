@@ -78,9 +78,8 @@ namespace duckinator
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            // The rectangle takes the texture's own size, so the image is drawn at native pixels
-            // from the top-left. Any uncovered area keeps the white clear colour.
-            Rectangle fullscreen = new Rectangle(0, 0, backgroundTexture.Width, backgroundTexture.Height);
+            // The image is stretched over the whole viewport.
+            Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
 
             ScreenManager.GraphicsDevice.Clear(Color.White);
 
