@@ -52,6 +52,22 @@ namespace duckinator.Tests
         }
 
         [Fact]
+        public void NoNewDuckIsCaughtFromAfar()
+        {
+            WithDuck((duck, dave, gameTime) =>
+            {
+                dave.MoveTo(new Vector3(1000, 0, 1000), gameTime);
+                // About one start in a hundred drew a zero direction while it was divided as integers.
+                for (int i = 0; i < 2000; i++)
+                {
+                    duck.init();
+                    duck.update(gameTime, dave, screenBox);
+                    Assert.True(duck.getAlive());
+                }
+            });
+        }
+
+        [Fact]
         public void ADuckThatSeesThePlayerFleesFasterThenSlowsBack()
         {
             WithDuck((duck, dave, gameTime) =>
