@@ -86,7 +86,11 @@ namespace duckinator
 
             Random rand2 = new Random();
             // Each component is from -10 to 9.9 in steps of 0.1 (for example -57 / 10f = -5.7).
-            forward = new Vector3(rand2.Next(-100, 100) / 10f, 0, rand2.Next(-100, 100) / 10f);
+            // A zero direction has no facing, so it is drawn again.
+            do
+            {
+                forward = new Vector3(rand2.Next(-100, 100) / 10f, 0, rand2.Next(-100, 100) / 10f);
+            } while (forward == Vector3.Zero);
             up = Vector3.Up;
             // start away from the center
             do

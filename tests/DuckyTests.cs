@@ -57,7 +57,7 @@ namespace duckinator.Tests
             WithDuck((duck, dave, gameTime) =>
             {
                 dave.MoveTo(new Vector3(1000, 0, 1000), gameTime);
-                // About one start in a hundred drew a zero direction while it was divided as integers.
+                // A zero start direction gave a NaN world, which counts as touching the player.
                 for (int i = 0; i < 2000; i++)
                 {
                     duck.init();
