@@ -415,7 +415,7 @@ namespace duckinator
 
         private void DrawReflectionMap()
         {
-            Plane reflectionClipPlane = CreatePlane(-0.5f, new Vector3(0, -1, 0), reflectionViewMatrix, true);
+            Plane reflectionClipPlane = CreatePlane(waterHeight, new Vector3(0, -1, 0), reflectionViewMatrix, true);
 
 
             device.SetRenderTarget(reflectionRenderTarget);
