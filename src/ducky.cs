@@ -157,12 +157,12 @@ namespace duckinator
                 sight.Center = this.position - world.Forward * 9;
                 sight.Radius = 7.0f;
                 body.Center = world.Translation;
-                BoundingSphere daveBoolean = dave.getSpheres();
+                BoundingSphere daveSphere = dave.getSpheres();
                 BoundingSphere worldBoundary = dave.getWorldSphere();
 
                 // The catch is tested before sight, so a duck touched this frame dies without
                 // fleeing.
-                if (body.Contains(daveBoolean) == ContainmentType.Contains || body.Contains(daveBoolean) == ContainmentType.Intersects)
+                if (body.Contains(daveSphere) == ContainmentType.Contains || body.Contains(daveSphere) == ContainmentType.Intersects)
                 {
                     alive = false;
                     if (duck2.IsPlaying)
@@ -170,7 +170,7 @@ namespace duckinator
                         duck2.Stop(AudioStopOptions.Immediate);
                     }
                 }
-                else if (sight.Contains(daveBoolean) == ContainmentType.Contains || sight.Contains(daveBoolean) == ContainmentType.Intersects)
+                else if (sight.Contains(daveSphere) == ContainmentType.Contains || sight.Contains(daveSphere) == ContainmentType.Intersects)
                 {
                     // A flee already in progress is not restarted or extended.
                     if (!flee)
