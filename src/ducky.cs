@@ -29,7 +29,7 @@ namespace duckinator
         private Matrix world;
 
         private Random random;
-        private TimeSpan timer2;
+        private TimeSpan fleeTimer;
         private TimeSpan timer;
 
         private bool flee;
@@ -64,7 +64,7 @@ namespace duckinator
             sight.Center = this.forward * 1.0f;
             sight.Radius = 5.0f;
 
-            timer2 = TimeSpan.Zero;
+            fleeTimer = TimeSpan.Zero;
 
             flee = false;
             prevFlee = false;
@@ -139,17 +139,17 @@ namespace duckinator
 
                 // Seconds is the seconds component, not the total. fleeTime is always 1, so a flee
                 // ends once 2 whole seconds have passed.
-                if (flee && timer2.Seconds > fleeTime)
+                if (flee && fleeTimer.Seconds > fleeTime)
                 {
                     flee = false;
-                    timer2 = TimeSpan.Zero;
+                    fleeTimer = TimeSpan.Zero;
                     // This divides away the ×4 applied when the flee started, so speed 6 becomes
                     // 24 and then returns to 6.
                     speed = speed / 4;
                 }
                 if (flee)
                 {
-                    timer2 += time.ElapsedGameTime;
+                    fleeTimer += time.ElapsedGameTime;
                 }
 
                 // The duck moves along -world.Forward, so this puts the 7-unit sight sphere 9
@@ -178,7 +178,7 @@ namespace duckinator
                         // This is a random turn from -45 to 44 degrees.
                         collisionRotation += (random.Next(90) - 45);
                         flee = true;
-                        timer2 = TimeSpan.Zero;
+                        fleeTimer = TimeSpan.Zero;
                         // Next(1, 2) can only return 1.
                         fleeTime = random.Next(1, 2);
                         speed = speed * 4;
